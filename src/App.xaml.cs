@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Windows;
+using Newtonsoft.Json;
 using SevenZip;
 using System.Security.Cryptography;
 using System.Text;
@@ -33,11 +36,6 @@ namespace WdUpdate
                 return value;
             }
         }
-
-        void GetUpdataJson()
-        {
-            var lists = new List<UpdateItem>();
-        }
     }
     public class UpdateItem
     {
@@ -52,5 +50,40 @@ namespace WdUpdate
     public static class Common
     {
         public static string updateData = "";
+        public static UpdaterConfig config = UpdaterConfig.Load();
+
+        public static List<UpdateItem> GetUpdataJson()
+        {
+            return JsonConvert.DeserializeObject<List<UpdateItem>>(updateData == "" ? File.ReadAllText(config.UpdateJsonPath) : updateData);
+        }
+
+        public static async Task UpdateFile(UpdateItem item)
+        {
+            var dir = Path.Combine(AppContext.BaseDirectory, item.Lujing);
+            var target = Path.Combine(dir, item.WenJianMin);
+            if (item.isDelete)
+            {
+                File.Delete(target);
+                return;
+            }
+            var data = await new HttpClient().GetByteArrayAsync(item.url);
+            if (BitConverter.ToString(MD5.Create().ComputeHash(data)).Replace("-", "") != item.md5.ToUpper())
+            {
+                throw new Exception("文件校验失败：" + item.WenJianMin);
+            }
+            Directory.CreateDirectory(config.UpdateTempDir);
+            var temp = Path.Combine(config.UpdateTempDir, item.WenJianMin);
+            File.WriteAllBytes(temp, data);
+            Directory.CreateDirectory(dir);
+            if (temp.EndsWith(".7z") || temp.EndsWith(".zip"))
+            {
+                SevenZipExtractor.SetLibraryPath(config.SevenZipLibraryPath);
+                new SevenZipExtractor(temp).ExtractArchive(dir);
+            }
+            else
+            {
+                File.Copy(temp, target, true);
+            }
+        }
     }
 }
